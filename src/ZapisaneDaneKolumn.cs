@@ -26,7 +26,7 @@ namespace DaneKolDoZestBlok
     /// </summary>
     public partial class KalkulatorZAtrybutami : Window
     {
-        public TextBox EditorTextBox { get; internal set; }
+        public TextBox EditorTextBox { get; set; }
         public KalkulatorZAtrybutami()
         {
             InitializeComponent();
@@ -147,9 +147,9 @@ namespace DaneKolDoZestBlok
             }
             return "";
         }
-        private void Window_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
+        private void Window_KeyDown(object sender, System.Windows.Input.TextCompositionEventArgs e)
         {
-            var key = e.Key.ToString();
+            var key = e.Text;
             List<string> lstok = new List<string> { "+", "-", "/", "*", "(", ")", "0", "1", "2", "3", "4", "5", "6", "7", "8", "9", "," };
             if (lstok.Any(x => x == key))
             {
@@ -163,7 +163,7 @@ namespace DaneKolDoZestBlok
         /// Builds one button per attribute, labelled "ID : Nazwa". Clicking a button inserts only
         /// the ID into the formula text.
         /// </summary>
-        internal void UstawPrzyciskiAtrybutow(ObservableCollection<Atrybut> lstAtrybutow)
+        public void UstawPrzyciskiAtrybutow(ObservableCollection<Atrybut> lstAtrybutow)
         {
             // Removes every button added by a previous call, so calling this again rebuilds the
             // list instead of appending duplicates.
