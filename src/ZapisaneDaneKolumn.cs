@@ -234,8 +234,6 @@ namespace DaneKolDoZestBlok
         {
             if (PropertyChanged!=null)
             {
-                PropertyChanged(this, new PropertyChangedEventArgs(name));
-
                 PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
             }
         }
