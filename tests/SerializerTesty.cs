@@ -1,0 +1,104 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO;
+using DaneKolDoZestBlok;
+using Xunit;
+
+namespace Testy
+{
+    public class SerializerTesty
+    {
+        private static KolekcjaKolumn DajKolekcje(int ileKolumn)
+        {
+            KolekcjaKolumn kol = new KolekcjaKolumn();
+            kol.LstAtrybutow.Add(new Atrybut { IDAtrybutu = "A1", Nazwa = "DLUGOSC", Wartosc = "12,5" });
+            for (int i = 0; i < ileKolumn; i++)
+            {
+                Kolumna k = new Kolumna((eTypDanychWKolumnie)(i % 3), i % 3 == 0 ? eTypZmiennej.String : eTypZmiennej.Double, new List<string> { "w" + i }, "A1*" + i, "ATR" + i);
+                k.IDKolumny = (eIDKolumny)i;
+                k.LstAtrybutow = new ObservableCollection<Atrybut> { new Atrybut { IDAtrybutu = "A1", Nazwa = "DLUGOSC" } };
+                kol.LstKolumna.Add(k);
+            }
+            return kol;
+        }
+
+        private static string DajPlik()
+        {
+            string plik = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".xml");
+            return plik;
+        }
+
+        [Fact]
+        public void ZapisanyPlikWczytujeSieZTymiSamymiWartosciami()
+        {
+            string plik = DajPlik();
+            try
+            {
+                KolekcjaKolumn kol = DajKolekcje(3);
+                kol.LstKolumna[1].WybranyAtrybut = kol.LstAtrybutow[0];
+                Serializer.SerializeObjectToXMLFile(kol, plik);
+
+                KolekcjaKolumn wczytana = Serializer.DeserializeXMLFileToObject<KolekcjaKolumn>(plik);
+
+                Assert.Equal("12,5", wczytana.LstAtrybutow[0].Wartosc);
+                Assert.Equal(3, wczytana.LstKolumna.Count);
+                for (int i = 0; i < 3; i++)
+                {
+                    Kolumna a = kol.LstKolumna[i], b = wczytana.LstKolumna[i];
+                    Assert.Equal(a.IDKolumny, b.IDKolumny);
+                    Assert.Equal(a.TypDanychWKolumnie, b.TypDanychWKolumnie);
+                    Assert.Equal(a.TypZmiennej, b.TypZmiennej);
+                    Assert.Equal(a.Formula, b.Formula);
+                    Assert.Equal(a.NazwaAtrybutu, b.NazwaAtrybutu);
+                    Assert.Equal(new[] { a.CzyAtrybut, a.CzyFormula, a.CzyAtrybutLubFormula, a.CzyMnoznik, a.CzyDokladnosc, a.CzySortowac },
+                        new[] { b.CzyAtrybut, b.CzyFormula, b.CzyAtrybutLubFormula, b.CzyMnoznik, b.CzyDokladnosc, b.CzySortowac });
+                    Assert.Equal(a.LstFiltrStringiAll, b.LstFiltrStringiAll);
+                    Assert.Equal("DLUGOSC", b.LstAtrybutow[0].Nazwa);
+                }
+                Assert.Equal("A1", wczytana.LstKolumna[1].WybranyAtrybut.IDAtrybutu);
+            }
+            finally { File.Delete(plik); }
+        }
+
+        [Fact]
+        public void KrotszyZestawZapisanyNaDluzszyPlikWczytujeSie()
+        {
+            string plik = DajPlik();
+            try
+            {
+                Serializer.SerializeObjectToXMLFile(DajKolekcje(6), plik);
+                Serializer.SerializeObjectToXMLFile(DajKolekcje(1), plik);
+
+                Assert.Single(Serializer.DeserializeXMLFileToObject<KolekcjaKolumn>(plik).LstKolumna);
+            }
+            finally { File.Delete(plik); }
+        }
+
+        [Fact]
+        public void BrakPlikuInnyXmlIPustaNazwaDajaNull()
+        {
+            string plik = DajPlik();
+            try
+            {
+                Assert.Null(Serializer.DeserializeXMLFileToObject<KolekcjaKolumn>(plik));
+                Assert.Null(Serializer.DeserializeXMLFileToObject<KolekcjaKolumn>(""));
+                File.WriteAllText(plik, "<?xml version=\"1.0\"?><Inne><A>1</A></Inne>");
+                Assert.Null(Serializer.DeserializeXMLFileToObject<KolekcjaKolumn>(plik));
+            }
+            finally { File.Delete(plik); }
+        }
+
+        [Fact]
+        public void SerializeIDeserializeNaTekscie()
+        {
+            Serializer ser = new Serializer();
+            string xml = ser.Serialize(DajKolekcje(2));
+
+            KolekcjaKolumn wczytana = ser.Deserialize<KolekcjaKolumn>(xml);
+
+            Assert.Contains("<KolekcjaKolumn", xml);
+            Assert.Equal(eTypDanychWKolumnie.Atrybut, wczytana.LstKolumna[1].TypDanychWKolumnie);
+            Assert.Equal("ATR1", wczytana.LstKolumna[1].NazwaAtrybutu);
+        }
+    }
+}
