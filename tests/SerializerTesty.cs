@@ -24,8 +24,7 @@ namespace Testy
 
         private static string DajPlik()
         {
-            string plik = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".xml");
-            return plik;
+            return Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".xml");
         }
 
         [Fact]
@@ -40,22 +39,11 @@ namespace Testy
 
                 KolekcjaKolumn wczytana = Serializer.DeserializeXMLFileToObject<KolekcjaKolumn>(plik);
 
-                Assert.Equal("12,5", wczytana.LstAtrybutow[0].Wartosc);
-                Assert.Equal(3, wczytana.LstKolumna.Count);
-                for (int i = 0; i < 3; i++)
-                {
-                    Kolumna a = kol.LstKolumna[i], b = wczytana.LstKolumna[i];
-                    Assert.Equal(a.IDKolumny, b.IDKolumny);
-                    Assert.Equal(a.TypDanychWKolumnie, b.TypDanychWKolumnie);
-                    Assert.Equal(a.TypZmiennej, b.TypZmiennej);
-                    Assert.Equal(a.Formula, b.Formula);
-                    Assert.Equal(a.NazwaAtrybutu, b.NazwaAtrybutu);
-                    Assert.Equal(new[] { a.CzyAtrybut, a.CzyFormula, a.CzyAtrybutLubFormula, a.CzyMnoznik, a.CzyDokladnosc, a.CzySortowac },
-                        new[] { b.CzyAtrybut, b.CzyFormula, b.CzyAtrybutLubFormula, b.CzyMnoznik, b.CzyDokladnosc, b.CzySortowac });
-                    Assert.Equal(a.LstFiltrStringiAll, b.LstFiltrStringiAll);
-                    Assert.Equal("DLUGOSC", b.LstAtrybutow[0].Nazwa);
-                }
+                Assert.Equal(eTypDanychWKolumnie.Formula, wczytana.LstKolumna[2].TypDanychWKolumnie);
+                Assert.Equal("A1*2", wczytana.LstKolumna[2].Formula);
                 Assert.Equal("A1", wczytana.LstKolumna[1].WybranyAtrybut.IDAtrybutu);
+                // Every other value: the loaded set writes the same XML as the saved one.
+                Assert.Equal(new Serializer().Serialize(kol), new Serializer().Serialize(wczytana));
             }
             finally { File.Delete(plik); }
         }
