@@ -537,23 +537,29 @@ namespace DaneKolDoZestBlok
             // A null or empty file name does nothing.
             if (XmlFilename != null && XmlFilename != "")
             {
-                // The old file is deleted first because File.OpenWrite does not truncate. Writing
-                // shorter XML over a longer file would otherwise leave stale bytes at the end.
-                if (File.Exists(XmlFilename))
-                    File.Delete(XmlFilename);
+                // The XML goes to a temporary file first, which is deleted beforehand because
+                // File.OpenWrite does not truncate. The old file is replaced only once the whole
+                // XML is written, so a failed save keeps it, and the error reaches the caller.
+                string plikTymczasowy = XmlFilename + ".tmp";
+                if (File.Exists(plikTymczasowy))
+                    File.Delete(plikTymczasowy);
 
                 Stream fs = null;
                 XmlSerializer serializer = null;
                 try
                 {
-                    fs = System.IO.File.OpenWrite(XmlFilename);
+                    fs = System.IO.File.OpenWrite(plikTymczasowy);
                     serializer = new XmlSerializer(typeof(T));
                     serializer.Serialize(fs, ObjectToSerialize);
                     fs.Close();
+                    if (File.Exists(XmlFilename))
+                        File.Delete(XmlFilename);
+                    File.Move(plikTymczasowy, XmlFilename);
                 }
                 catch (Exception ex)
                 {
                     string exc = ex.ToString();
+                    throw;
                 }
                 finally { if (fs != null) fs.Close(); }
             }

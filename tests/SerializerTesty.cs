@@ -63,6 +63,23 @@ namespace Testy
         }
 
         [Fact]
+        public void NieudanyZapisZglaszaBladIZostawiaStaryPlik()
+        {
+            string plik = DajPlik();
+            try
+            {
+                Serializer.SerializeObjectToXMLFile(DajKolekcje(2), plik);
+                KolekcjaKolumn zla = DajKolekcje(1);
+                // A name cut in the middle of a surrogate pair cannot be written as XML.
+                zla.LstAtrybutow[0].Nazwa = "DLUGOSC \uD83D";
+
+                Assert.ThrowsAny<System.Exception>(() => Serializer.SerializeObjectToXMLFile(zla, plik));
+                Assert.Equal(2, Serializer.DeserializeXMLFileToObject<KolekcjaKolumn>(plik).LstKolumna.Count);
+            }
+            finally { File.Delete(plik); File.Delete(plik + ".tmp"); }
+        }
+
+        [Fact]
         public void BrakPlikuInnyXmlIPustaNazwaDajaNull()
         {
             string plik = DajPlik();
