@@ -21,9 +21,11 @@ namespace DaneKolDoZestBlok
                 string s = (string)value;
                 if (s.Length > 0)
                 {
-                    // Accepts "." as the decimal separator by turning it into ",". Parsing uses
-                    // the thread's current culture, not cultureInfo.
-                    s = s.Replace(".", ",");
+                    // Accepts "." and "," as the decimal separator by turning both into the
+                    // decimal separator of the thread's current culture. Parsing uses that culture,
+                    // not cultureInfo.
+                    string separator = System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator;
+                    s = s.Replace(".", separator).Replace(",", separator);
                     digit = Double.Parse(s);
                 }
             }
