@@ -265,9 +265,10 @@ namespace DaneKolDoZestBlok
         public Atrybut WybranyAtrybut
         {
             get { return _wybranyAtrybut; }
-            // Also copies the attribute's name into NazwaAtrybutu. It writes the backing field
-            // directly, so no change notification is raised for NazwaAtrybutu.
-            set { _wybranyAtrybut = value; _nazwaAtrybutu = _wybranyAtrybut.Nazwa; OnPropertyChanged(); }
+            // Also copies the attribute's name into NazwaAtrybutu, which a cleared selection (null)
+            // leaves as it is. It writes the backing field directly, so no change notification is
+            // raised for NazwaAtrybutu.
+            set { _wybranyAtrybut = value; if (_wybranyAtrybut != null) _nazwaAtrybutu = _wybranyAtrybut.Nazwa; OnPropertyChanged(); }
         }
 
         private string _naglowek1;
@@ -342,7 +343,7 @@ namespace DaneKolDoZestBlok
             set { _czyFormula = value; OnPropertyChanged();
                 // Formula columns are always evaluated as Double.
                 if (_czyFormula) TypZmiennej = eTypZmiennej.Double;
-                _czyMnoznik = _typZmiennej!= eTypZmiennej.String;
+                CzyMnoznik = !(_typZmiennej == eTypZmiennej.String || _typDanychWKolumnie == eTypDanychWKolumnie.Formula);
                 _czyDokladnosc = _typZmiennej == eTypZmiennej.Double;
             }
         }
@@ -441,7 +442,7 @@ namespace DaneKolDoZestBlok
             _nazwaAtrybutu = nazwaAtr;
             _czyAtrybut = _typDanychWKolumnie == eTypDanychWKolumnie.Atrybut;
             _czyFormula = _typDanychWKolumnie == eTypDanychWKolumnie.Formula;
-            _czyMnoznik = _typZmiennej != eTypZmiennej.String;
+            _czyMnoznik = !(_typZmiennej == eTypZmiennej.String || _typDanychWKolumnie == eTypDanychWKolumnie.Formula);
             _czyDokladnosc = _typZmiennej == eTypZmiennej.Double;
             _czySortowac = _typDanychWKolumnie != eTypDanychWKolumnie.Pusta;
             _czyAtrybutLubFormula = (_typDanychWKolumnie == eTypDanychWKolumnie.Atrybut) || (_typDanychWKolumnie == eTypDanychWKolumnie.Formula);
