@@ -147,7 +147,7 @@ namespace DaneKolDoZestBlok
             }
             return "";
         }
-        private void Window_KeyDown(object sender, System.Windows.Input.TextCompositionEventArgs e)
+        private void Window_TextInput(object sender, System.Windows.Input.TextCompositionEventArgs e)
         {
             var key = e.Text;
             List<string> lstok = new List<string> { "+", "-", "/", "*", "(", ")", "0", "1", "2", "3", "4", "5", "6", "7", "8", "9", "," };
@@ -167,9 +167,9 @@ namespace DaneKolDoZestBlok
         {
             // Removes every button added by a previous call, so calling this again rebuilds the
             // list instead of appending duplicates.
-            while (SPButoonyAtrybutow.Children.Count > 0)
+            while (SPButtonyAtrybutow.Children.Count > 0)
             {
-                SPButoonyAtrybutow.Children.RemoveAt(SPButoonyAtrybutow.Children.Count-1);
+                SPButtonyAtrybutow.Children.RemoveAt(SPButtonyAtrybutow.Children.Count-1);
             }
 
             foreach (Atrybut atr in lstAtrybutow)
@@ -181,7 +181,7 @@ namespace DaneKolDoZestBlok
                 b.Name = "bAutomat_" + atr.IDAtrybutu;
                 b.Background = System.Windows.Media.Brushes.Transparent; 
                 b.Click += Atrybut_Click;
-                SPButoonyAtrybutow.Children.Add(b);
+                SPButtonyAtrybutow.Children.Add(b);
              }
         }
 
@@ -200,7 +200,7 @@ namespace DaneKolDoZestBlok
             EditorTextBox.Focus();
         }
 
-        private void ButtonZatwierdx_Click(object sender, RoutedEventArgs e)
+        private void ButtonZatwierdz_Click(object sender, RoutedEventArgs e)
         {
             // The window is hidden rather than closed, so the same instance, with its text, can be
             // shown again. A closed WPF window cannot be reopened.
