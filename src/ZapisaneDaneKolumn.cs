@@ -470,10 +470,10 @@ namespace DaneKolDoZestBlok
         {
             string result = "";
             string DefaultPath = "";
-            string skrypt = @"SOFTWARE\CAD_ZestawienieBlokow\Dane";
+            string kluczRejestru = @"SOFTWARE\CAD_ZestawienieBlokow\Dane";
             // CreateSubKey opens the key under HKEY_CURRENT_USER or creates it, so a first run
             // returns the defaults instead of failing.
-            Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(skrypt);
+            Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(kluczRejestru);
             if (rk != null)
             {
                 result = rk.GetValue("sciezkaDoPliku", DefaultPath).ToString();
@@ -485,8 +485,8 @@ namespace DaneKolDoZestBlok
         public static string CzytajNAzweKolumnyWRejestrach()
         {
             string result = "";
-            string skrypt = @"SOFTWARE\CAD_ZestawienieBlokow\Dane";
-            Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(skrypt);
+            string kluczRejestru = @"SOFTWARE\CAD_ZestawienieBlokow\Dane";
+            Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(kluczRejestru);
             if (rk != null)
             {
                 result = rk.GetValue("nazwaKolumny", "Kol1").ToString();
@@ -498,8 +498,8 @@ namespace DaneKolDoZestBlok
         public static double CzytajOKNOTopWRejestrach()
         {
             double result = 0;
-            string skrypt = @"SOFTWARE\CAD_ZestawienieBlokow\Dane";
-            Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(skrypt);
+            string kluczRejestru = @"SOFTWARE\CAD_ZestawienieBlokow\Dane";
+            Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(kluczRejestru);
             if (rk != null)
             {
                 // The stored text is parsed with the current culture. A value that does not parse
@@ -513,8 +513,8 @@ namespace DaneKolDoZestBlok
         public static double CzytajOKNOLeftWRejestrach()
         {
             double result = 0;
-            string skrypt = @"SOFTWARE\CAD_ZestawienieBlokow\Dane";
-            Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(skrypt);
+            string kluczRejestru = @"SOFTWARE\CAD_ZestawienieBlokow\Dane";
+            Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(kluczRejestru);
             if (rk != null)
             {
                 result = Convert.ToDouble(rk.GetValue("oknoLeft", ("0")).ToString());
