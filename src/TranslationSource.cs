@@ -17,15 +17,12 @@ namespace DaneKolDoZestBlok
         public static TranslationSource Instance { get; } = new TranslationSource();
         public static string Translate(string klucz)
         {
-            string s = Instance.dajString(klucz);
-            return s;
+            return Instance.dajString(klucz);
         }
         public string dajString(string klucz)
         {
-            string zwroc = "";
             // GetString returns null when the key is missing.
-            zwroc = resManager.GetString(klucz, currentCulture);
-            return zwroc;
+            return resManager.GetString(klucz, currentCulture);
         }
 
         public string this[string key]

@@ -61,14 +61,12 @@ namespace DaneKolDoZestBlok
                 int index = EditorTextBox.CaretIndex - 1;
                 if (index >= 0)
                 {
-                    string tbtext = EditorTextBox.Text.Remove(index, 1);
-                    EditorTextBox.Text = tbtext;
+                    EditorTextBox.Text = EditorTextBox.Text.Remove(index, 1);
                 }
             }
             if (letter == "Del")
             {
-                string selectedtext = EditorTextBox.SelectedText;
-                if (selectedtext.Length > 0)
+                if (EditorTextBox.SelectedText.Length > 0)
                 {
                     EditorTextBox.SelectedText = "";
                 }
@@ -79,8 +77,7 @@ namespace DaneKolDoZestBlok
                     int index = EditorTextBox.CaretIndex;
                     if (EditorTextBox.Text.Length > index)
                     {
-                        string tbtext = EditorTextBox.Text.Remove(index, 1);
-                        EditorTextBox.Text = tbtext;
+                        EditorTextBox.Text = EditorTextBox.Text.Remove(index, 1);
                     }
                 }
             }
@@ -232,10 +229,7 @@ namespace DaneKolDoZestBlok
         public event PropertyChangedEventHandler PropertyChanged;
         protected void OnPropertyChanged([CallerMemberName] string name = "")
         {
-            if (PropertyChanged!=null)
-            {
-                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
-            }
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
         }
         private eIDKolumny _idKolumny;
         public eIDKolumny IDKolumny
@@ -557,11 +551,6 @@ namespace DaneKolDoZestBlok
                         File.Delete(XmlFilename);
                     File.Move(plikTymczasowy, XmlFilename);
                 }
-                catch (Exception ex)
-                {
-                    string exc = ex.ToString();
-                    throw;
-                }
                 finally { if (fs != null) fs.Close(); }
             }
         }
@@ -583,9 +572,8 @@ namespace DaneKolDoZestBlok
                 serializer = new XmlSerializer(typeof(T));
                 returnObject = (T)serializer.Deserialize(fs);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                string exc = ex.ToString();
             }
             finally { if (fs != null) fs.Close(); }
             return returnObject;
